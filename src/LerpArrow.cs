@@ -1,0 +1,150 @@
+using AndroidAudioBypass;
+using UnityEngine;
+
+public class LerpArrow : MonoBehaviour
+{
+	public static Vector2 prevPos;
+
+	public static LerpArrow instance;
+
+	public int screenSide;
+
+	public float timer;
+
+	public Vector2 originalPos;
+
+	public float deActiveTime;
+
+	public float arrowSpeed;
+
+	public RaycastHit2D hit2d;
+
+	private GameObject temp1;
+
+	private GameObject temp2;
+
+	private Rigidbody2D rb2D;
+
+	private Vector2 playerStartPos;
+
+	public float posY;
+
+	public bool updateCheck;
+
+	private void OnEnable()
+	{
+	}
+
+	public void Start()
+	{
+		instance = this;
+		originalPos = base.transform.localPosition;
+		posY = GetComponent<RectTransform>().anchoredPosition.y;
+		updateCheck = true;
+	}
+
+	public void FakeStart()
+	{
+		_ = PlayerMovement.instacne.Player.transform.position - base.transform.position;
+		rb2D = GetComponent<Rigidbody2D>();
+		if (GamePlayManager.instance.VelocityFixValue < 0f)
+		{
+			if (base.tag == "RedArrows")
+			{
+				// Speed is (arrowSpeed + VelocityFixValue*1100)/divisor, pointing down; e.g.
+				// arrowSpeed 500, VelocityFixValue -0.1 gives (500-110)/75 = 5.2 for red arrows.
+				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 75f);
+			}
+			else if (base.tag == "FiveArrows")
+			{
+				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 60f);
+			}
+			else
+			{
+				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 50f);
+			}
+		}
+		else
+		{
+			// A non-negative VelocityFixValue always uses divisor 50, whatever the tag.
+			rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 50f);
+		}
+	}
+
+	private void OnDisable()
+	{
+		// Children of a FiveArrows group are hidden so the group comes back without them on its
+		// next enable.
+		if (base.gameObject.tag == "FiveArrows")
+		{
+			for (int i = 0; i < base.transform.childCount; i++)
+			{
+				((Component)base.transform.GetChild(i)).gameObject.SetActive(value: false);
+			}
+		}
+		// Restores the spawn position so a pooled arrow restarts from the same spot.
+		base.transform.localPosition = originalPos;
+	}
+
+	private void DeActive()
+	{
+		base.gameObject.SetActive(value: false);
+	}
+
+	private void Update()
+	{
+		if (updateCheck && base.gameObject.tag != "PowerUpArrows")
+		{
+			RaycastHit2D[] array = new RaycastHit2D[20];
+			GameObject gameObject = base.gameObject;
+			// Casting the collider downward catches the player before the physics contact happens.
+			gameObject.GetComponent<Collider2D>().Cast(Vector2.down, array);
+			for (int i = 0; i < array.Length; i++)
+			{
+				if (!(array[i].collider != null) || !(((Object)array[i].collider).name == "Player"))
+				{
+					continue;
+				}
+				// Only one hit effect plays per contact; the flag that picked it is cleared, and
+				// with neither flag set the arrow stays active.
+				if (PlayerMovement.instacne.bloodExplosionPos)
+				{
+					GameObject obj = Object.Instantiate(PlayerMovement.instacne.bloodExplosion, PlayerMovement.instacne.bloodExplosion.transform.position, PlayerMovement.instacne.bloodExplosion.transform.rotation);
+					obj.transform.SetParent(((Component)PlayerMovement.instacne.canvas).transform, worldPositionStays: false);
+					obj.transform.position = array[i].point;
+					Object.Destroy(obj, 1f);
+					PlayerMovement.instacne.bloodExplosionPos = false;
+					gameObject.SetActive(value: false);
+					BypassAudioSource.instance.Play(5);
+				}
+				else if (PlayerMovement.instacne.metalHitPos)
+				{
+					GameObject obj2 = Object.Instantiate(PlayerMovement.instacne.metalHit, PlayerMovement.instacne.metalHit.transform.position, PlayerMovement.instacne.metalHit.transform.rotation);
+					obj2.transform.SetParent(((Component)PlayerMovement.instacne.canvas).transform, worldPositionStays: false);
+					obj2.transform.position = array[i].point;
+					Object.Destroy(obj2, 1f);
+					PlayerMovement.instacne.metalHitPos = false;
+					gameObject.SetActive(value: false);
+					BypassAudioSource.instance.Play(6);
+				}
+				break;
+			}
+		}
+		// Arrows leave once their anchored y falls to minus the starting y, mirrored below the
+		// anchor.
+		if (base.gameObject != null && GetComponent<RectTransform>().anchoredPosition.y <= 0f - posY)
+		{
+			base.gameObject.SetActive(value: false);
+		}
+	}
+
+	private void DisableBloodEffect()
+	{
+		temp1.SetActive(value: false);
+	}
+
+	private void DisableMetalEffect()
+	{
+		temp2.SetActive(value: false);
+	}
+}
