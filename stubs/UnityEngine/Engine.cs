@@ -50,6 +50,8 @@ namespace UnityEngine
             events.Add((Time.unscaledTime + delay, action));
         }
 
+        public static IReadOnlyList<GameObject> All { get { return objects; } }
+
         public static void Log(string line)
         {
             Console.WriteLine(line);
