@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example on a fresh data folder and plays it by typed commands.</summary>
+public class Game : IDisposable
+{
+    public readonly string data = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public Game()
+    {
+        Console.SetOut(output);
+        MainMenuManager.LevelNum = 0;
+        MainMenuManager.NextLevel = MainMenuManager.Home = false;
+        GamePlayManager.adChecker = 0;
+        PlayerMovement.rewardedSceneReloaded = false;
+        Host.Start(data);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(data, true);
+    }
+
+    /// <summary>Runs the commands and returns what they printed.</summary>
+    public string Run(params string[] commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string c in commands) Host.Command(c);
+        return output.ToString();
+    }
+
+    public void Restart()
+    {
+        Host.Quit();
+        Host.Start(data);
+    }
+
+    public static GameObject Find(string name) { return Engine.All.First(g => g.name == name); }
+
+    public static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+    public static string Text(string name) { return Find(name).GetComponent<Text>().text; }
+
+    public float Gems
+    {
+        get { DataPersistanceGems.instance.LoadData(); return DataPersistanceGems.instance.GemsTotal; }
+        set { DataPersistanceGems.instance.SaveData(value); }
+    }
+
+    public void Menu(bool ads = true)
+    {
+        Run("wait 3.1");
+        if (!ads) DataPersistanceAds.instance.SaveData(1);
+    }
+
+    /// <summary>From the menu's tap screen into level n; the level scene has run a moment.</summary>
+    public void Level(int n)
+    {
+        Run("click Tap", "wait 5");
+        MainMenuManager.instance.EnvironmentSelection((n - 1) / 8);
+        Run("wait 0.5", "click Level" + n, "wait 1", "click ContinueBirdSelection", "wait 0.5", "click ContinueShop", "wait 3.1");
+        Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        if (n == 1) Run("wait 1.1", "click CloseGuide");
+    }
+}
