@@ -321,7 +321,7 @@ public static class Scenes
         Tween(pausePlain, "2", g.onResumeAnimComplete);
         foreach (GameObject layout in new[] { pauseBox, pausePlain })
         {
-            foreach (string b in new[] { "Resume", "Retry", "Home" }) Tween(Btn(b, layout, () => g.Buttons(b)), "1");
+            foreach (string b in new[] { "Resume", "Retry", "Home", "Next" }) Tween(Btn(b, layout, () => g.Buttons(b)), "1");
         }
         g.MusicSli = Slide("MusicSlider", g.pausePanel, 1, g.MusicSlider);
         g.SoundSli = Slide("SoundSlider", g.pausePanel, 1, g.SoundSlider);

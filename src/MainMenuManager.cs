@@ -254,17 +254,20 @@ public class MainMenuManager : MonoBehaviour {
             temp = 0;
         }
 
+        // Each video button can only be pressed once its own countdown has run out.
         if (tempVideoTime > 0.1) {
             tempVideoTime = tempVideoTime - Time.unscaledDeltaTime;
         } else {
             tempVideoTime = 0;
         }
+        videoAdBtn3.GetComponent<Button>().interactable = videoAdBtn4.GetComponent<Button>().interactable = tempVideoTime == 0;
 
         if (tempVideoTime2 > 0.1) {
             tempVideoTime2 = tempVideoTime2 - Time.unscaledDeltaTime;
         } else {
             tempVideoTime2 = 0;
         }
+        videoAdBtn2.GetComponent<Button>().interactable = tempVideoTime2 == 0;
 
         // Formats the remaining seconds as hh:mm:ss with leading zeros. For example, temp = 7200
         // shows "02:00:00", and temp = 3725 shows "01:02:05".

@@ -28,6 +28,7 @@ public class Game : IDisposable
     {
         Console.SetOut(console);
         Directory.Delete(data, true);
+        Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
     }
 
     /// <summary>Runs the commands and returns what they printed.</summary>

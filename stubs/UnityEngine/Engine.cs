@@ -60,7 +60,7 @@ namespace UnityEngine
         static void Fail(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            string line = "error: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            string line = "error: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault(l => l.Contains("/src/") || l.Contains("/example/"))?.Trim();
             errors.Add(line);
             Log(line);
         }
