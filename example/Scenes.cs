@@ -306,10 +306,10 @@ public static class Scenes
             for (int l = 0; l < 8; l++)
             {
                 ItemCountLevels goals = Obj("Level" + (w * 8 + l + 1), world, false).AddComponent<ItemCountLevels>();
-                goals.totalItemsNames = new[] { "Coin(Clone)", ItemNames[w] + "(Clone)" };
-                goals.totalItemsCount = new[] { 2, 1 };
-                goals.currentItemsCount = new int[2];
-                goals.totalItemsTexts = new[] { Txt("CoinGoal", goals.gameObject), Txt("ItemGoal", goals.gameObject) };
+                goals.totalItemsNames = new[] { "Coin(Clone)", "Coin 1(Clone)", ItemNames[w] + "(Clone)" };
+                goals.totalItemsCount = new[] { 2, 1, 1 };
+                goals.currentItemsCount = new int[3];
+                goals.totalItemsTexts = new[] { Txt("CoinGoal", goals.gameObject), Txt("Coin1Goal", goals.gameObject), Txt("ItemGoal", goals.gameObject) };
             }
         }
 

@@ -70,6 +70,31 @@ public class Game : IDisposable
         MainMenuManager.instance.EnvironmentSelection((n - 1) / 8);
         Run("wait 0.5", "click Level" + n, "wait 1", "click ContinueBirdSelection", "wait 0.5", "click ContinueShop", "wait 3.1");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
-        if (n == 1) Run("wait 1.1", "click CloseGuide");
+    }
+
+    /// <summary>Runs frames until an active object's name starts with prefix, and returns that name.</summary>
+    public string Spawned(string prefix)
+    {
+        for (int i = 0; i < 600; i++)
+        {
+            GameObject g = Engine.All.FirstOrDefault(o => o.name.StartsWith(prefix) && o.activeInHierarchy);
+            if (g != null) return g.name;
+            Run("wait 0.05");
+        }
+        throw new Exception(prefix + " never spawned");
+    }
+
+    /// <summary>Collects items until the active level's goals are met.</summary>
+    public void CollectAll(Action beforeLast = null)
+    {
+        ItemCountLevels goals = ItemCountLevels.instance;
+        int missing;
+        while ((missing = goals.totalItemsCount.Select((t, k) => t - goals.currentItemsCount[k]).Sum()) > 0)
+        {
+            int i = Enumerable.Range(0, 3).First(k => goals.currentItemsCount[k] < goals.totalItemsCount[k]);
+            string item = Spawned(goals.totalItemsNames[i]);
+            if (missing == 1) beforeLast?.Invoke();
+            Run("hit " + item);
+        }
     }
 }
