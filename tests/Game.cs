@@ -31,12 +31,13 @@ public class Game : IDisposable
         Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors));
     }
 
-    /// <summary>Runs the commands and returns what they printed.</summary>
+    /// <summary>Runs the commands and returns what was printed since the last Run.</summary>
     public string Run(params string[] commands)
     {
-        output.GetStringBuilder().Clear();
         foreach (string c in commands) Host.Command(c);
-        return output.ToString();
+        string printed = output.ToString();
+        output.GetStringBuilder().Clear();
+        return printed;
     }
 
     public void Restart()
