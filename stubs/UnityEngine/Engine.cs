@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<(GameObject target, float at)> destroys = new List<(GameObject, float)>();
         static List<(float at, Action action)> events = new List<(float, Action)>();
+        static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static int suspended;
         internal static int activeScene, requestedScene = -1;
 
@@ -73,11 +74,15 @@ namespace UnityEngine
         /// <summary>Calls a message on a behaviour by reflection, private methods included.</summary>
         public static void Call(MonoBehaviour target, string method, params object[] args)
         {
-            MethodInfo m = null;
-            for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
+            var key = (target.GetType(), method, args.Length);
+            if (!methods.TryGetValue(key, out MethodInfo m))
             {
-                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
+                {
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                }
+                methods[key] = m;
             }
             if (m == null) return;
             Run(() => m.Invoke(target, args));
