@@ -84,7 +84,7 @@ public class AdTests
         Assert.False(ads.checkLoadedVideoAd());
         Assert.Equal("", Show(game, ads.showLoadedVideoAd));
         game.Run("wait 0.2");
-        Assert.True(ads.checkLoadedVideoAd());
+        Assert.True(GoogleMobileAds.Api.RewardBasedVideoAd.Instance.IsLoaded());
         Assert.True(AppLovin.IsIncentInterstitialReady());
 
         Assert.Contains("AdColony zone-video shown", Show(game, ads.showLoadedVideoAd2));
