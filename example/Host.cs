@@ -52,13 +52,13 @@ public static class Host
         switch (w[0])
         {
             case "click":
-                Button button = Active(arg)?.GetComponent<Button>();
+                Button button = GameObject.Find(arg)?.GetComponent<Button>();
                 if (button == null) Engine.Log("no button " + arg + " on screen");
                 else if (!button.interactable) Engine.Log(arg + " can't be pressed");
                 else Engine.Post(() => button.onClick.Invoke());
                 break;
             case "slide":
-                Slider slider = Active(w[1])?.GetComponent<Slider>();
+                Slider slider = GameObject.Find(w[1])?.GetComponent<Slider>();
                 if (slider == null) Engine.Log("no slider " + w[1] + " on screen");
                 else Engine.Post(() => slider.value = Number(w[2]));
                 break;
@@ -83,7 +83,7 @@ public static class Host
                 break;
             case "hit":
                 GameObject player = GameObject.Find("Player");
-                GameObject target = Active(arg);
+                GameObject target = GameObject.Find(arg);
                 if (player == null || target == null) Engine.Log("nothing named " + arg + " to hit");
                 else Engine.Post(() => { if (!Collider2D.Touch(player, target)) Engine.Log("no contact with " + arg); });
                 break;
@@ -119,11 +119,6 @@ public static class Host
     static float Number(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
-    }
-
-    static GameObject Active(string name)
-    {
-        return GameObject.Find(name);
     }
 
     static void Show(GameObject g, string indent)

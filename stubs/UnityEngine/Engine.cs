@@ -1,12 +1,10 @@
 // Stand-in for the Unity player loop: object lifecycle, frames, Invoke, coroutines, destroys,
 // scene loads and the events that the SDK stand-ins and the host queue for the next frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {

@@ -168,7 +168,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentTransform; } }
 
         internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
