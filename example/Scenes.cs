@@ -67,7 +67,7 @@ public static class Scenes
         return s;
     }
 
-    /// <summary>Bird prefab: faces 4 to 7 (4 with a child 0), shield 8 and 9, the shield bar last.</summary>
+    /// <summary>Bird prefab: faces 4 to 7 (4 with a child 0), shield 8, the shield bar 9 and last.</summary>
     static GameObject Bird(string name, GameObject parent)
     {
         GameObject bird = Obj(name, parent);
@@ -78,8 +78,7 @@ public static class Scenes
         Obj("FaceHurt", bird, false);
         Obj("FaceSad", bird, false);
         Obj("Shield", bird, false);
-        Obj("ShieldRing", bird, false).AddComponent<Image>();
-        Obj("ShieldBar", bird).AddComponent<Image>();
+        Obj("ShieldBar", bird, false).AddComponent<Image>();
         return bird;
     }
 

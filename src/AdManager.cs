@@ -51,8 +51,8 @@ public class AdManager : MonoBehaviour
         videoAD.OnAdCompleted += VideoAD_OnAdCompleted;
         videoAD.OnAdClosed += VideoAD_OnAdClosed;
       
-        // Invoked by name, so renaming loadAdMobInterstital silently stops it. The 5 s delay runs
-        // before interstitialAD exists, and showInterstitial needs it set.
+        // Invoked by name, so renaming loadAdMobInterstital silently stops it. Until it runs,
+        // interstitialAD does not exist and showInterstitial starts the load instead.
         Invoke("loadAdMobInterstital", 5);
 
         // AppLovin delivers its events by message to the GameObject with this name.
@@ -290,7 +290,7 @@ public class AdManager : MonoBehaviour
         
 
       
-            if (interstitialAD.IsLoaded())
+            if (interstitialAD != null && interstitialAD.IsLoaded())
             {
                 interstitialAD.Show();
             }

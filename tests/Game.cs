@@ -67,7 +67,7 @@ public class Game : IDisposable
     /// <summary>From the menu's tap screen into level n; the level scene has run a moment.</summary>
     public void Level(int n)
     {
-        Run("click Tap", "wait 5");
+        Run("click Tap", "wait 1");
         MainMenuManager.instance.EnvironmentSelection((n - 1) / 8);
         Run("wait 0.5", "click Level" + n, "wait 1", "click ContinueBirdSelection", "wait 0.5", "click ContinueShop", "wait 3.1");
         Assert.Equal(2, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);

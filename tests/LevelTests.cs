@@ -182,6 +182,10 @@ public class LevelTests
         game.Run("wait 0.3");
         Assert.False(Player.protection || Manager.BlockRegularActivated);
         Assert.True(Manager.MagnetActivated && Manager.BlockRedActivated);
+        PlayerPrefs.SetInt("Shield", 1);
+        game.Run("wait 0.1", "click ActiveShield");
+        Assert.True(Player.ShieldBar.activeSelf);
+        Assert.True(Player.ShieldBar.GetComponent<Image>().fillAmount > 0.95f);
         game.Run("wait 1");
         Assert.False(Manager.MagnetActivated);
         game.Run("wait 1");
