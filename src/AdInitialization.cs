@@ -33,10 +33,16 @@ public class AdInitialization : MonoBehaviour
 
     /// <summary>
     /// instance is set first because AdManager and the reward handlers reach this object through
-    /// it. AdMobAppID must be filled in the Inspector, since it is read here.
+    /// it. AdMobAppID must be filled in the Inspector, since it is read here. When the scene loads
+    /// again, the copy it brings is destroyed and the kept instance stays.
     /// </summary>
     private void Awake()
     {
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         MobileAds.Initialize(AdMobAppID);
         // Kept across scene loads so the cached ads and registered callbacks outlive the scene

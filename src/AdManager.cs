@@ -191,8 +191,12 @@ public class AdManager : MonoBehaviour
    
     public void showAdMobBannerAtTop()
     {
-         // Each call builds a new BannerView and replaces the field, so hideAdMobBanner affects
-         // only the latest one.
+         // Each call destroys the previous BannerView and builds a new one in the field, so
+         // hideAdMobBanner hides the only one there is.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
          bannerView = new BannerView(AdInitialization.instance.AdMobBannerID, AdSize.Banner, AdPosition.Top);
 
 
@@ -214,6 +218,10 @@ public class AdManager : MonoBehaviour
 
         AdRequest request = new AdRequest.Builder().Build();
 
+        if (bannerViewRectangle != null)
+        {
+            bannerViewRectangle.Destroy();
+        }
         bannerViewRectangle = new BannerView(AdInitialization.instance.AdMobBannerID, AdSize.customBanner, AdPosition.Center);
         bannerViewRectangle.LoadAd(request);
        
@@ -241,6 +249,10 @@ public class AdManager : MonoBehaviour
 
         AdRequest request = new AdRequest.Builder().Build();
 
+        if (bannerViewBottomRight != null)
+        {
+            bannerViewBottomRight.Destroy();
+        }
         bannerViewBottomRight = new BannerView(AdInitialization.instance.AdMobBannerID, AdSize.customBanner2, AdPosition.BottomRight);
 
         bannerViewBottomRight.LoadAd(request);
@@ -261,13 +273,17 @@ public class AdManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Each call creates a new InterstitialAd that replaces the previous one. The handlers are
+    /// Each call destroys the previous InterstitialAd and creates a new one. The handlers are
     /// attached to the new instance.
     /// </summary>
     public void loadAdMobInterstital()
     {
 
         AdRequest request = new AdRequest.Builder().Build();
+        if (interstitialAD != null)
+        {
+            interstitialAD.Destroy();
+        }
         interstitialAD = new InterstitialAd(AdInitialization.instance.ADMobInterstitialID);
         interstitialAD.LoadAd(request);
         interstitialAD.OnAdClosed += InterstitialAD_OnAdClosed;
@@ -635,10 +651,13 @@ public class AdManager : MonoBehaviour
         {
             showInterstitial();
         }
-        // Unlike showInterstitial, this shows without checking IsLoaded.
+        // Unlike showInterstitial, this shows without checking IsLoaded, and starts no load.
         if (name == "ShowInterstitialLoaded")
         {
-            interstitialAD.Show();
+            if (interstitialAD != null)
+            {
+                interstitialAD.Show();
+            }
         }
         if (name == "HideBanner")
         {

@@ -35,7 +35,7 @@ public class DataPersistance : MonoBehaviour
 
         if( File.Exists(Application.persistentDataPath + "/gameinfo.dat") )
         {
-            FileStream file = File.Open(Application.persistentDataPath + "/gameinfo.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/gameinfo.dat", FileMode.Open);
             BinaryWriter bw = new BinaryWriter(file);
             GamaData gamedat = new GamaData();
 
@@ -59,7 +59,7 @@ public class DataPersistance : MonoBehaviour
         }else{
 
              
-           FileStream file = File.Create(Application.persistentDataPath + "/gameinfo.dat");
+           using FileStream file = File.Create(Application.persistentDataPath + "/gameinfo.dat");
            BinaryWriter bw = new BinaryWriter(file);
            GamaData gamedat = new GamaData();
 
@@ -83,10 +83,10 @@ public class DataPersistance : MonoBehaviour
     
 
         // The layout is 40 Int32 values, 160 bytes in all. A missing file reads as 0 for every
-        // level.
+        // level. The using declarations close the file even when a read or write throws.
         if( File.Exists(Application.persistentDataPath + "/gameinfo.dat") )
         {
-            FileStream file = File.Open(Application.persistentDataPath + "/gameinfo.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/gameinfo.dat", FileMode.Open);
             BinaryReader br = new BinaryReader(file);
             GamaData data = new GamaData();
             for(int i = 0 ; i < 40; i++)

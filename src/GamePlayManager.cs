@@ -138,7 +138,7 @@ public class GamePlayManager : MonoBehaviour {
         CanPause = true;
 
         // "SelectBtn" chooses the bird. 0 is the default bird; 1 and 2 need their unlock key set
-        // to 1.
+        // to 1, and any other choice falls back to the default bird.
         if (PlayerPrefs.GetInt("SelectBtn") == 0)
         {
             TempBird = Instantiate(Bird1, Bird1.transform.position, Bird1.transform.rotation);
@@ -167,6 +167,12 @@ public class GamePlayManager : MonoBehaviour {
                 TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
                 B3Icon.SetActive(true);
             }
+        }
+        if (TempBird == null)
+        {
+            TempBird = Instantiate(Bird1, Bird1.transform.position, Bird1.transform.rotation);
+            TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
+            B1Icon.SetActive(true);
         }
 
         // The shield bar is taken as the last child of the spawned bird, so each bird prefab must

@@ -269,9 +269,11 @@ public class MainMenuManager : MonoBehaviour {
         }
         videoAdBtn2.GetComponent<Button>().interactable = tempVideoTime2 == 0;
 
-        // Formats the remaining seconds as hh:mm:ss with leading zeros. For example, temp = 7200
-        // shows "02:00:00", and temp = 3725 shows "01:02:05".
-        timeText.text = ((temp / 3600) < 9.5  ? "0" : string.Empty) + Mathf.FloorToInt((float)(temp / 3600)).ToString("f0") + ":" + ((temp % 3600) / 60 < 9.5  ? "0" : string.Empty) + Mathf.FloorToInt((float)(temp % 3600) / 60).ToString("f0") + ":" + ((temp % 60) < 9.5  ? "0" : string.Empty) + ((temp % 60)).ToString("f0");
+        // Formats the remaining seconds, rounded to whole seconds first, as hh:mm:ss with leading
+        // zeros. For example, temp = 7200 shows "02:00:00", 3725 shows "01:02:05" and 599.7 shows
+        // "00:10:00".
+        double shownTime = System.Math.Round(temp);
+        timeText.text = ((shownTime / 3600) < 10  ? "0" : string.Empty) + Mathf.FloorToInt((float)(shownTime / 3600)).ToString("f0") + ":" + ((shownTime % 3600) / 60 < 10  ? "0" : string.Empty) + Mathf.FloorToInt((float)(shownTime % 3600) / 60).ToString("f0") + ":" + ((shownTime % 60) < 9.5  ? "0" : string.Empty) + ((shownTime % 60)).ToString("f0");
 
         // Gems are reloaded every frame, so purchases and rewards made elsewhere show without an
         // explicit refresh.
@@ -582,13 +584,12 @@ public class MainMenuManager : MonoBehaviour {
 
         if (name == "SelectBtn") {
             PlayAudioClip();
-            // Assumes the selection panel is populated, since bird1Prefab is read without a null
-            // check.
-            if (bird1Prefab.activeInHierarchy) {
+            // A bird not visited since the panel opened has no instance yet, so each is null-checked.
+            if (bird1Prefab != null && bird1Prefab.activeInHierarchy) {
                 PlayerPrefs.SetInt("SelectBtn", 0);
-            } else if (bird2Prefab.activeInHierarchy) {
+            } else if (bird2Prefab != null && bird2Prefab.activeInHierarchy) {
                 PlayerPrefs.SetInt("SelectBtn", 1);
-            } else if (bird3Prefab.activeInHierarchy) {
+            } else if (bird3Prefab != null && bird3Prefab.activeInHierarchy) {
                 PlayerPrefs.SetInt("SelectBtn", 2);
             }
         }
@@ -716,9 +717,9 @@ public class MainMenuManager : MonoBehaviour {
             BirdSelectionPanel.transform.GetChild(0).GetComponent<DOTweenAnimation>().DOPlayById("2");
 
             BirdSelectionPanel.transform.GetChild(BirdSelectionPanel.transform.childCount - 1).gameObject.SetActive(false);
-            // Clearing the Inst flags forces fresh instances on the next open. DestroyImmediate
-            // removes the birds in the same frame, so Update sees null at once.
-            B1Inst = B2Inst = B3Inst = false;
+            // Clearing the shown and Inst flags forces fresh instances on the next open.
+            // DestroyImmediate removes the birds in the same frame, so Update sees null at once.
+            B1 = B2 = B3 = B1Inst = B2Inst = B3Inst = false;
             DestroyImmediate(bird1Prefab);
             DestroyImmediate(bird2Prefab);
             DestroyImmediate(bird3Prefab);
@@ -733,7 +734,7 @@ public class MainMenuManager : MonoBehaviour {
             BirdSelectionPanel.transform.GetChild(0).GetComponent<DOTweenAnimation>().DOPlayById("2");
 
             BirdSelectionPanel.transform.GetChild(BirdSelectionPanel.transform.childCount - 1).gameObject.SetActive(false);
-            B1Inst = B2Inst = B3Inst = false;
+            B1 = B2 = B3 = B1Inst = B2Inst = B3Inst = false;
             DestroyImmediate(bird1Prefab);
             DestroyImmediate(bird2Prefab);
             DestroyImmediate(bird3Prefab);

@@ -278,13 +278,13 @@ public class PlayerMovement : MonoBehaviour
 				GamePlayManager.instance.LevelFailedTimeOver();
 			}
 		}
-		// The "0" pad is chosen before "f0" rounds, so the 9.5 cutoff keeps width at two digits
-		// near the edge. Example: 65.3 s gives "01:05"; 9.4 s in the seconds part gives "09", 9.6
-		// gives "10".
-		string minString     = (tempTimer / 60) < 9.5f ? "0" : "";
-		string secString     = (tempTimer % 60) < 9.5f ? "0" : "";
-		string minClockText  = Mathf.FloorToInt(tempTimer / 60).ToString("f0");
-		string secClockText  = (tempTimer % 60).ToString("f0");
+		// The time is rounded to whole seconds first, so minutes and seconds agree: 65.3 s gives
+		// "01:05", 9.4 s in the seconds part gives "09", 9.6 gives "10", and 59.6 s gives "01:00".
+		float shownTime      = Mathf.Round(tempTimer);
+		string minString     = (shownTime / 60) < 9.5f ? "0" : "";
+		string secString     = (shownTime % 60) < 9.5f ? "0" : "";
+		string minClockText  = Mathf.FloorToInt(shownTime / 60).ToString("f0");
+		string secClockText  = (shownTime % 60).ToString("f0");
 		timeText.text = minString + minClockText + ":" + secString + secClockText;
 
 		
@@ -432,7 +432,7 @@ public class PlayerMovement : MonoBehaviour
 				GetComponent<CircleCollider2D>().enabled = false;
 				GetComponent<PolygonCollider2D>().enabled = false;
 				transform.GetChild(1).GetComponent<Animator>().enabled = false;
-				transform.eulerAngles = new Vector3 (transform.rotation.x,transform.rotation.y,-90);
+				transform.eulerAngles = new Vector3 (transform.eulerAngles.x,transform.eulerAngles.y,-90);
 				// Gravity scale 10 drops the body off screen after the fall.
 				gameObject.AddComponent<Rigidbody2D>().gravityScale = 10;
 				transform.GetChild(1).GetChild(6).gameObject.SetActive(false);

@@ -136,5 +136,6 @@ public class AdTests
         ads.Buttons("HideInterstitial");
         Assert.DoesNotContain("shown", Show(game, () => ads.Buttons("ShowInterstitialLoaded")));
         Assert.Equal("", Show(game, () => ads.Buttons("NoSuchButton")));
+        Assert.Contains("AdMob banner Top destroyed", Show(game, ads.showAdMobBannerAtTop));
     }
 }

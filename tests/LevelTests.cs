@@ -59,6 +59,13 @@ public class LevelTests
         Assert.Equal(255, Game.Find("Clock").GetComponent<Text>().color.r);
         Assert.Equal("Bird3(Clone)", Player.transform.GetChild(1).name);
         Assert.True(Game.Shown("Bird3Icon"));
+
+        game.Run("click Pause", "click Home", "wait 3.1", "wait 5");
+        PlayerPrefs.SetInt("BlueBird", 0);
+        MainMenuManager.instance.EnvironmentSelection(3);
+        game.Run("wait 0.5", "click Level27", "wait 1", "click ContinueBirdSelection", "wait 0.5", "click ContinueShop", "wait 3.1");
+        Assert.Equal("Bird1(Clone)", Player.transform.GetChild(1).name);
+        Assert.True(Game.Shown("Bird1Icon"));
     }
 
     [Fact]

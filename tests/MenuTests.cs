@@ -179,6 +179,15 @@ public class MenuTests
         Assert.Equal(0, Game.Find("BirdStand3").transform.childCount);
         game.Run("click BirdSelection", "wait 1");
         Assert.Equal(1, Game.Find("BirdStand1").transform.childCount);
+
+        game.Run("click NextBird", "wait 1", "click BirdClose", "wait 1", "click BirdSelection", "wait 1");
+        game.Run("click PreBird", "wait 1", "click PreBird", "wait 1");
+        Assert.True(Game.Shown("Bird2(Clone)"));
+        Assert.False(Game.Shown("Bird1(Clone)") || Game.Shown("Bird3(Clone)"));
+
+        game.Restart();
+        game.Run("wait 3.1", "click Tap", "click BirdSelection", "wait 1", "click PreBird", "wait 1", "click SelectBtn");
+        Assert.Equal(2, PlayerPrefs.GetInt("SelectBtn"));
     }
 
     [Fact]

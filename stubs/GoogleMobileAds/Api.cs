@@ -62,6 +62,8 @@ namespace GoogleMobileAds.Api
         public void Show() { Engine.Log("ad: AdMob banner " + position + " shown"); }
 
         public void Hide() { Engine.Log("ad: AdMob banner " + position + " hidden"); }
+
+        public void Destroy() { Engine.Log("ad: AdMob banner " + position + " destroyed"); }
     }
 
     public class InterstitialAd

@@ -70,6 +70,8 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0f, 1f); }
+
+        public static float Round(float f) { return (float)Math.Round(f); }
     }
 
     public static class Random
