@@ -72,7 +72,7 @@ public static class Host
                 Engine.Post(() =>
                 {
                     Input.Move(Number(w[1]), Number(w[2]));
-                    if (PlayerMovement.instacne) PlayerMovement.instacne.OnDrag();
+                    if (PlayerMovement.instance) PlayerMovement.instance.OnDrag();
                 });
                 break;
             case "lift":

@@ -145,7 +145,7 @@ public class GamePlayManager : MonoBehaviour {
 
             // SetParent with false keeps the prefab's local position and rotation under the player
             // rather than its world pose.
-            TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
+            TempBird.transform.SetParent(PlayerMovement.instance.transform, false);
             B1Icon.SetActive(true);
         }
         else if (PlayerPrefs.GetInt("SelectBtn") == 1)
@@ -154,7 +154,7 @@ public class GamePlayManager : MonoBehaviour {
             {
                 TempBird = Instantiate(Bird2, Bird2.transform.position, Bird2.transform.rotation);
 
-                TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
+                TempBird.transform.SetParent(PlayerMovement.instance.transform, false);
                 B2Icon.SetActive(true);
             }
         }
@@ -164,20 +164,20 @@ public class GamePlayManager : MonoBehaviour {
             {
                 TempBird = Instantiate(Bird3, Bird3.transform.position, Bird3.transform.rotation);
 
-                TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
+                TempBird.transform.SetParent(PlayerMovement.instance.transform, false);
                 B3Icon.SetActive(true);
             }
         }
         if (TempBird == null)
         {
             TempBird = Instantiate(Bird1, Bird1.transform.position, Bird1.transform.rotation);
-            TempBird.transform.SetParent(PlayerMovement.instacne.transform, false);
+            TempBird.transform.SetParent(PlayerMovement.instance.transform, false);
             B1Icon.SetActive(true);
         }
 
         // The shield bar is taken as the last child of the spawned bird, so each bird prefab must
         // keep it in that place.
-        PlayerMovement.instacne.ShieldBar = TempBird.transform.GetChild(TempBird.transform.childCount - 1).gameObject;
+        PlayerMovement.instance.ShieldBar = TempBird.transform.GetChild(TempBird.transform.childCount - 1).gameObject;
 
         if (PlayerPrefs.HasKey("Music"))
         {
@@ -201,7 +201,7 @@ public class GamePlayManager : MonoBehaviour {
             // The sound slider value drives both the effects player and the ticking clock, so the
             // two always share one volume.
             AndroidAudioBypass.BypassAudioSource.instance.m_volume = PlayerPrefs.GetFloat("Sound");
-            PlayerMovement.instacne.TickTockAS.volume = PlayerPrefs.GetFloat("Sound");
+            PlayerMovement.instance.TickTockAS.volume = PlayerPrefs.GetFloat("Sound");
         }
 
         // Screen-size correction. At 1080x1920 it is (1080+1920-2000)/100 = 10. At a combined size
@@ -236,9 +236,9 @@ public class GamePlayManager : MonoBehaviour {
     void ActiveGuide()
     {
         GuidePanel.SetActive(true);
-        PlayerMovement.instacne.unPauseCheck = false;
+        PlayerMovement.instance.unPauseCheck = false;
         Time.timeScale = 0;
-        PlayerMovement.instacne.timePlay = false;
+        PlayerMovement.instance.timePlay = false;
     }
 
         
@@ -450,9 +450,9 @@ public class GamePlayManager : MonoBehaviour {
             CanPause)
         {
             playAudio();
-            PlayerMovement.instacne.unPauseCheck = false;
+            PlayerMovement.instance.unPauseCheck = false;
             Time.timeScale = 0;
-            PlayerMovement.instacne.timePlay = false;
+            PlayerMovement.instance.timePlay = false;
             pausePanel.SetActive(true);
 
             DataPersistanceAds.instance.LoadData();
@@ -532,10 +532,10 @@ public class GamePlayManager : MonoBehaviour {
             playAudio();
             // Time settings are restored before the reload because Time.timeScale and
             // fixedDeltaTime carry over into the next scene. 0.02 is Unity's default physics step.
-            PlayerMovement.instacne.unPauseCheck = true;
+            PlayerMovement.instance.unPauseCheck = true;
             Time.timeScale = 1;
-            PlayerMovement.instacne.timePlay = true;
-            PlayerMovement.instacne.gamePlaySpeedCheck = false;
+            PlayerMovement.instance.timePlay = true;
+            PlayerMovement.instance.gamePlaySpeedCheck = false;
             Time.fixedDeltaTime = 0.02f;
 
               SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
@@ -559,10 +559,10 @@ public class GamePlayManager : MonoBehaviour {
             // time runs again during the 3-second wait.
             if (pausePanel.activeInHierarchy)
             {
-                PlayerMovement.instacne.GetComponent<CircleCollider2D>().enabled = false;
-                PlayerMovement.instacne.GetComponent<PolygonCollider2D>().enabled = false;
-                PlayerMovement.instacne.unPauseCheck = false;
-                PlayerMovement.instacne.timePlay = false;
+                PlayerMovement.instance.GetComponent<CircleCollider2D>().enabled = false;
+                PlayerMovement.instance.GetComponent<PolygonCollider2D>().enabled = false;
+                PlayerMovement.instance.unPauseCheck = false;
+                PlayerMovement.instance.timePlay = false;
             }
             MainLoading.SetActive(true); 
                 
@@ -637,9 +637,9 @@ public class GamePlayManager : MonoBehaviour {
         if (name == "CloseGuide")
         {
             playAudio();
-            PlayerMovement.instacne.unPauseCheck = true;
+            PlayerMovement.instance.unPauseCheck = true;
             Time.timeScale = 1;
-            PlayerMovement.instacne.timePlay = true;
+            PlayerMovement.instance.timePlay = true;
             Time.fixedDeltaTime = 0.02f;
             GuidePanel.SetActive(false);
             // The time scale is set again a moment later, in case something in the same frame
@@ -686,12 +686,12 @@ public class GamePlayManager : MonoBehaviour {
     {
         PlayerMovement.rewardedSceneReloaded = true;
         
-        PlayerMovement.currentItems = new int[PlayerMovement.instacne.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount.Length];
-        for (int i = 0; i < PlayerMovement.instacne.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount.Length; i++)
+        PlayerMovement.currentItems = new int[PlayerMovement.instance.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount.Length];
+        for (int i = 0; i < PlayerMovement.instance.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount.Length; i++)
         {
-            PlayerMovement.currentItems[i] = PlayerMovement.instacne.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount[i];
+            PlayerMovement.currentItems[i] = PlayerMovement.instance.activeLevel.GetComponent<ItemCountLevels>().currentItemsCount[i];
         }
-        PlayerMovement.lastTime = PlayerMovement.instacne.tempTimer;
+        PlayerMovement.lastTime = PlayerMovement.instance.tempTimer;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
@@ -708,7 +708,7 @@ public class GamePlayManager : MonoBehaviour {
     {
 
         //Shield
-        if (name == "ActiveShield" && PlayerPrefs.GetInt("Shield") > 0 && PlayerMovement.instacne.ShieldAlreadyActivated == false && ShieldAlreadyActivated == false&& PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveShield" && PlayerPrefs.GetInt("Shield") > 0 && PlayerMovement.instance.ShieldAlreadyActivated == false && ShieldAlreadyActivated == false&& PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             ShieldAlreadyActivated = true;
@@ -716,32 +716,32 @@ public class GamePlayManager : MonoBehaviour {
             AndroidAudioBypass.BypassAudioSource.instance.Play(3);
             // The shield swaps the polygon collider for a circle one and marks the player
             // protected for 8 seconds. Children 8 and 9 of the player's child 1 are its visuals.
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(8).gameObject.SetActive(true);
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(9).gameObject.SetActive(true);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(8).gameObject.SetActive(true);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(9).gameObject.SetActive(true);
             // Integer division, so this is exactly 1: the bar starts full.
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(9).gameObject.GetComponent<Image>().fillAmount = 100 / 100;
-            PlayerMovement.instacne.GetComponent<PolygonCollider2D>().enabled = false;
-            PlayerMovement.instacne.GetComponent<CircleCollider2D>().enabled = true;
-            PlayerMovement.instacne.protection = true;
+            PlayerMovement.instance.transform.GetChild(1).GetChild(9).gameObject.GetComponent<Image>().fillAmount = 100 / 100;
+            PlayerMovement.instance.GetComponent<PolygonCollider2D>().enabled = false;
+            PlayerMovement.instance.GetComponent<CircleCollider2D>().enabled = true;
+            PlayerMovement.instance.protection = true;
             ShieldExtraProtection = true;
             Invoke("ProtectionShieldOff", 8);
-            PlayerMovement.instacne.timer = 0;
+            PlayerMovement.instance.timer = 0;
             // The face children are swapped to the shield face. The player restores the normal
             // face after the same 8 seconds.
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(4).gameObject.SetActive(false);
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(6).gameObject.SetActive(false);
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(7).gameObject.SetActive(false);
-            PlayerMovement.instacne.transform.GetChild(1).GetChild(5).gameObject.SetActive(true);
-            PlayerMovement.instacne.Invoke("NormalFace", 8);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(4).gameObject.SetActive(false);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(6).gameObject.SetActive(false);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(7).gameObject.SetActive(false);
+            PlayerMovement.instance.transform.GetChild(1).GetChild(5).gameObject.SetActive(true);
+            PlayerMovement.instance.Invoke("NormalFace", 8);
             GameObject powerUpParticle;
-            powerUpParticle = Instantiate(PlayerMovement.instacne.powerUpPart);
-            powerUpParticle.transform.SetParent(PlayerMovement.instacne.transform, false);
-            powerUpParticle.transform.position = PlayerMovement.instacne.transform.position;
+            powerUpParticle = Instantiate(PlayerMovement.instance.powerUpPart);
+            powerUpParticle.transform.SetParent(PlayerMovement.instance.transform, false);
+            powerUpParticle.transform.position = PlayerMovement.instance.transform.position;
             // The particle is destroyed after 2 seconds, so repeated use leaves nothing behind.
             Destroy(powerUpParticle, 2);
         }
         //Magnet
-        if (name == "ActiveMagnet" && PlayerPrefs.GetInt("Magnet") > 0 && MagnetActivated == false && PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveMagnet" && PlayerPrefs.GetInt("Magnet") > 0 && MagnetActivated == false && PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             PlayerPrefs.SetInt("Magnet", PlayerPrefs.GetInt("Magnet") - 1);
@@ -751,16 +751,16 @@ public class GamePlayManager : MonoBehaviour {
             Invoke("DeActivateMagnet", 9);
         }
         //ExtraTime
-        if (name == "ActiveExtraTime" && PlayerPrefs.GetInt("ExtraTime") > 0 && PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveExtraTime" && PlayerPrefs.GetInt("ExtraTime") > 0 && PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             PlayerPrefs.SetInt("ExtraTime", PlayerPrefs.GetInt("ExtraTime") - 1);
             // Extra time has no active flag. Each use adds 10 seconds, and uses can be repeated
             // while stock lasts.
-            PlayerMovement.instacne.tempTimer += 10;
+            PlayerMovement.instance.tempTimer += 10;
         }
         //BlockIce
-        if (name == "ActiveBlockIce" && PlayerPrefs.GetInt("BlockIce") > 0 && BlockIceActivated == false && PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveBlockIce" && PlayerPrefs.GetInt("BlockIce") > 0 && BlockIceActivated == false && PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             PlayerPrefs.SetInt("BlockIce", PlayerPrefs.GetInt("BlockIce") - 1);
@@ -768,7 +768,7 @@ public class GamePlayManager : MonoBehaviour {
             Invoke("DeActivateBlockIce", 12);
         }
         //BlockRed
-        if (name == "ActiveBlockRed" && PlayerPrefs.GetInt("BlockRed") > 0 && BlockRedActivated == false && PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveBlockRed" && PlayerPrefs.GetInt("BlockRed") > 0 && BlockRedActivated == false && PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             PlayerPrefs.SetInt("BlockRed", PlayerPrefs.GetInt("BlockRed") - 1);
@@ -776,7 +776,7 @@ public class GamePlayManager : MonoBehaviour {
             Invoke("DeActivateBlockRed", 10);
         }
         //BlockRegular
-        if (name == "ActiveBlockRegular" && PlayerPrefs.GetInt("BlockRegular") > 0 && BlockRegularActivated == false && PlayerMovement.instacne.playOnce == true)
+        if (name == "ActiveBlockRegular" && PlayerPrefs.GetInt("BlockRegular") > 0 && BlockRegularActivated == false && PlayerMovement.instance.playOnce == true)
         {
             playAudio();
             PlayerPrefs.SetInt("BlockRegular", PlayerPrefs.GetInt("BlockRegular") - 1);
@@ -794,13 +794,13 @@ public class GamePlayManager : MonoBehaviour {
 
         ShieldAlreadyActivated = false;
         ShieldExtraProtection = false;
-        PlayerMovement.instacne.protection = false;
-        PlayerMovement.instacne.transform.GetChild(1).GetChild(8).gameObject.SetActive(false);
-        PlayerMovement.instacne.transform.GetChild(1).GetChild(9).gameObject.SetActive(false);
-        if (PlayerMovement.instacne.playOnce == true)
+        PlayerMovement.instance.protection = false;
+        PlayerMovement.instance.transform.GetChild(1).GetChild(8).gameObject.SetActive(false);
+        PlayerMovement.instance.transform.GetChild(1).GetChild(9).gameObject.SetActive(false);
+        if (PlayerMovement.instance.playOnce == true)
         {
-            PlayerMovement.instacne.GetComponent<CircleCollider2D>().enabled = false;
-            PlayerMovement.instacne.GetComponent<PolygonCollider2D>().enabled = true;
+            PlayerMovement.instance.GetComponent<CircleCollider2D>().enabled = false;
+            PlayerMovement.instance.GetComponent<PolygonCollider2D>().enabled = true;
         }
 
     }
@@ -832,11 +832,11 @@ public class GamePlayManager : MonoBehaviour {
     public void LevelComplete()
     {
         CanPause = false;
-        PlayerMovement.instacne.levelCompConditions();
-        timeOnLevelComplete = PlayerMovement.instacne.tempTimer;
+        PlayerMovement.instance.levelCompConditions();
+        timeOnLevelComplete = PlayerMovement.instance.tempTimer;
         Invoke("LevelCompletePanelActivation", 4);
-        PlayerMovement.instacne.timePlay = false;
-        PlayerMovement.instacne.TickTockAS.enabled = false;
+        PlayerMovement.instance.timePlay = false;
+        PlayerMovement.instance.TickTockAS.enabled = false;
     }
 
     public void AnimFixer()
@@ -894,7 +894,7 @@ public class GamePlayManager : MonoBehaviour {
                     // Stars come from the time left against the starting time. With a 60-second
                     // start, 10 or more seconds left earns 3 stars, 6 to under 10 earns 2, and
                     // under 6 earns 1.
-                    if (timeOnLevelComplete >= PlayerMovement.instacne.timeOnLevelStart / 6)
+                    if (timeOnLevelComplete >= PlayerMovement.instance.timeOnLevelStart / 6)
                     {
                         completePanel.transform.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(true);
                         completePanel.transform.GetChild(0).GetChild(0).GetChild(2).gameObject.SetActive(true);
@@ -903,7 +903,7 @@ public class GamePlayManager : MonoBehaviour {
                         DataPersistance.instance.SaveData(MainMenuManager.LevelNum - 1, 3);
 
                     }
-                    else if (timeOnLevelComplete < PlayerMovement.instacne.timeOnLevelStart / 6 && timeOnLevelComplete >= PlayerMovement.instacne.timeOnLevelStart / 10)
+                    else if (timeOnLevelComplete < PlayerMovement.instance.timeOnLevelStart / 6 && timeOnLevelComplete >= PlayerMovement.instance.timeOnLevelStart / 10)
                     {
                         completePanel.transform.GetChild(0).GetChild(0).GetChild(1).gameObject.SetActive(true);
                         completePanel.transform.GetChild(0).GetChild(0).GetChild(2).gameObject.SetActive(true);
@@ -920,14 +920,14 @@ public class GamePlayManager : MonoBehaviour {
                 else
                 {
                     completePanel.transform.GetChild(1).gameObject.SetActive(true);
-                    if (timeOnLevelComplete >= PlayerMovement.instacne.timeOnLevelStart / 6)
+                    if (timeOnLevelComplete >= PlayerMovement.instance.timeOnLevelStart / 6)
                     {
                         completePanel.transform.GetChild(1).GetChild(0).GetChild(0).gameObject.SetActive(true);
                         completePanel.transform.GetChild(1).GetChild(0).GetChild(1).gameObject.SetActive(true);
                         completePanel.transform.GetChild(1).GetChild(0).GetChild(2).gameObject.SetActive(true);
                         DataPersistance.instance.SaveData(MainMenuManager.LevelNum - 1, 3);
                     }
-                    else if (timeOnLevelComplete < PlayerMovement.instacne.timeOnLevelStart / 6 && timeOnLevelComplete >= PlayerMovement.instacne.timeOnLevelStart / 10)
+                    else if (timeOnLevelComplete < PlayerMovement.instance.timeOnLevelStart / 6 && timeOnLevelComplete >= PlayerMovement.instance.timeOnLevelStart / 10)
                     {
                         completePanel.transform.GetChild(1).GetChild(0).GetChild(0).gameObject.SetActive(true);
                         completePanel.transform.GetChild(1).GetChild(0).GetChild(1).gameObject.SetActive(true);
@@ -973,7 +973,7 @@ public class GamePlayManager : MonoBehaviour {
     {
         CanPause = false;
         Invoke("TimeOverPanelActiviation", 2.5f);
-        PlayerMovement.instacne.timePlay = false;
+        PlayerMovement.instance.timePlay = false;
     }
 
     void TimeOverPanelActiviation()
@@ -1032,8 +1032,8 @@ public class GamePlayManager : MonoBehaviour {
     {
         CanPause = false;
         Invoke("failedPanelActivation", 3.5f);
-        PlayerMovement.instacne.timePlay = false;
-        PlayerMovement.instacne.TickTockAS.enabled = false;
+        PlayerMovement.instance.timePlay = false;
+        PlayerMovement.instance.TickTockAS.enabled = false;
     }
 
     void failedPanelActivation()
@@ -1041,7 +1041,7 @@ public class GamePlayManager : MonoBehaviour {
         if (!completePanel.activeSelf && !timeOverPanel.activeSelf && !failedPanel.activeSelf && !pausePanel.activeSelf && !GuidePanel.activeSelf && !RateUsPanel.activeSelf)
         {
                 failedPanel.SetActive(true);
-            if (!PlayerMovement.instacne.hasContinued)
+            if (!PlayerMovement.instance.hasContinued)
             {
                 // If a rewarded video is ready and the device is online, the video continue panel
                 // is offered. Otherwise only the gem continue panel is shown.
@@ -1169,9 +1169,9 @@ public class GamePlayManager : MonoBehaviour {
     public void onResumeAnimComplete()
     {
         Time.timeScale = 1;
-        PlayerMovement.instacne.unPauseCheck = true;
-        PlayerMovement.instacne.timePlay = true;
-        PlayerMovement.instacne.gamePlaySpeedCheck = false;
+        PlayerMovement.instance.unPauseCheck = true;
+        PlayerMovement.instance.timePlay = true;
+        PlayerMovement.instance.gamePlaySpeedCheck = false;
         Time.fixedDeltaTime = 0.02f;
         pausePanel.SetActive(false);
         pausePanel.transform.GetChild(0).gameObject.SetActive(false);
@@ -1197,7 +1197,7 @@ public class GamePlayManager : MonoBehaviour {
 
     public void SoundSlider(float val)
     {
-        PlayerMovement.instacne.TickTockAS.volume = val;
+        PlayerMovement.instance.TickTockAS.volume = val;
         AndroidAudioBypass.BypassAudioSource.instance.m_volume = val;
         PlayerPrefs.SetFloat("Sound", val);
     }

@@ -45,7 +45,7 @@ public class LerpArrow : MonoBehaviour
 
 	public void FakeStart()
 	{
-		_ = PlayerMovement.instacne.Player.transform.position - base.transform.position;
+		_ = PlayerMovement.instance.Player.transform.position - base.transform.position;
 		rb2D = GetComponent<Rigidbody2D>();
 		if (GamePlayManager.instance.VelocityFixValue < 0f)
 		{
@@ -107,23 +107,23 @@ public class LerpArrow : MonoBehaviour
 				}
 				// Only one hit effect plays per contact; the flag that picked it is cleared, and
 				// with neither flag set the arrow stays active.
-				if (PlayerMovement.instacne.bloodExplosionPos)
+				if (PlayerMovement.instance.bloodExplosionPos)
 				{
-					GameObject obj = Object.Instantiate(PlayerMovement.instacne.bloodExplosion, PlayerMovement.instacne.bloodExplosion.transform.position, PlayerMovement.instacne.bloodExplosion.transform.rotation);
-					obj.transform.SetParent(((Component)PlayerMovement.instacne.canvas).transform, worldPositionStays: false);
+					GameObject obj = Object.Instantiate(PlayerMovement.instance.bloodExplosion, PlayerMovement.instance.bloodExplosion.transform.position, PlayerMovement.instance.bloodExplosion.transform.rotation);
+					obj.transform.SetParent(((Component)PlayerMovement.instance.canvas).transform, worldPositionStays: false);
 					obj.transform.position = array[i].point;
 					Object.Destroy(obj, 1f);
-					PlayerMovement.instacne.bloodExplosionPos = false;
+					PlayerMovement.instance.bloodExplosionPos = false;
 					gameObject.SetActive(value: false);
 					BypassAudioSource.instance.Play(5);
 				}
-				else if (PlayerMovement.instacne.metalHitPos)
+				else if (PlayerMovement.instance.metalHitPos)
 				{
-					GameObject obj2 = Object.Instantiate(PlayerMovement.instacne.metalHit, PlayerMovement.instacne.metalHit.transform.position, PlayerMovement.instacne.metalHit.transform.rotation);
-					obj2.transform.SetParent(((Component)PlayerMovement.instacne.canvas).transform, worldPositionStays: false);
+					GameObject obj2 = Object.Instantiate(PlayerMovement.instance.metalHit, PlayerMovement.instance.metalHit.transform.position, PlayerMovement.instance.metalHit.transform.rotation);
+					obj2.transform.SetParent(((Component)PlayerMovement.instance.canvas).transform, worldPositionStays: false);
 					obj2.transform.position = array[i].point;
 					Object.Destroy(obj2, 1f);
-					PlayerMovement.instacne.metalHitPos = false;
+					PlayerMovement.instance.metalHitPos = false;
 					gameObject.SetActive(value: false);
 					BypassAudioSource.instance.Play(6);
 				}

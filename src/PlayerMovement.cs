@@ -14,7 +14,7 @@ public class PlayerMovement : MonoBehaviour
 	/// <summary>
 	/// Set in Awake. The last instance to wake is the one other code reaches.
 	/// </summary>
-	public static PlayerMovement instacne;
+	public static PlayerMovement instance;
 	private float moveSpeed = 1f;
 	public Vector2 prevPos;
 	private bool getBTNdown;
@@ -106,7 +106,7 @@ public class PlayerMovement : MonoBehaviour
 	public bool hasContinued;
 	void Awake ()
 	{
-		instacne = this;
+		instance = this;
 	}
 	void Start () {
 		#region Mapping leve time and activation staging

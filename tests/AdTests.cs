@@ -66,7 +66,7 @@ public class AdTests
         GamePlayManager.giveReward = true;
         GameObject.Find("AdManager").SendMessage("onAppLovinEventReceived", "REWARDAPPROVEDINFO");
         Assert.Contains("scene 2 loaded", game.Run("wait 0.1"));
-        Assert.True(PlayerMovement.instacne.hasContinued);
+        Assert.True(PlayerMovement.instance.hasContinued);
         Assert.Equal(480, game.Gems);
     }
 

@@ -6,7 +6,7 @@ using Xunit;
 
 public class LevelTests
 {
-    static PlayerMovement Player { get { return PlayerMovement.instacne; } }
+    static PlayerMovement Player { get { return PlayerMovement.instance; } }
     static GamePlayManager Manager { get { return GamePlayManager.instance; } }
 
     static Game Playing(int level, bool ads = true, int progress = 39)

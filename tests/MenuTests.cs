@@ -82,7 +82,7 @@ public class MenuTests
         game.Gems = 1500;
         game.Level(1);
         game.Run("wait 1.1", "click CloseGuide");
-        PlayerMovement.instacne.power = 0;
+        PlayerMovement.instance.power = 0;
         game.Run("wait 4");
         Assert.True(Game.Shown("FailedPanel"));
         Assert.Equal("1.50K", Game.Text("GemsTotal"));
