@@ -19,9 +19,9 @@ public class LerpArrow : MonoBehaviour
 
 	public RaycastHit2D hit2d;
 
-	private GameObject temp1;
+	private GameObject bloodEffect;
 
-	private GameObject temp2;
+	private GameObject metalEffect;
 
 	private Rigidbody2D rb2D;
 
@@ -45,7 +45,6 @@ public class LerpArrow : MonoBehaviour
 
 	public void FakeStart()
 	{
-		_ = PlayerMovement.instance.Player.transform.position - base.transform.position;
 		rb2D = GetComponent<Rigidbody2D>();
 		if (GamePlayManager.instance.VelocityFixValue < 0f)
 		{
@@ -53,21 +52,21 @@ public class LerpArrow : MonoBehaviour
 			{
 				// Speed is (arrowSpeed + VelocityFixValue*1100)/divisor, pointing down; e.g.
 				// arrowSpeed 500, VelocityFixValue -0.1 gives (500-110)/75 = 5.2 for red arrows.
-				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 75f);
+				rb2D.velocity = new Vector2(0f, -(arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f) / 75f);
 			}
 			else if (base.tag == "FiveArrows")
 			{
-				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 60f);
+				rb2D.velocity = new Vector2(0f, -(arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f) / 60f);
 			}
 			else
 			{
-				rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 50f);
+				rb2D.velocity = new Vector2(0f, -(arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f) / 50f);
 			}
 		}
 		else
 		{
 			// A non-negative VelocityFixValue always uses divisor 50, whatever the tag.
-			rb2D.velocity = new Vector2(0f, (0f - (arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f)) / 50f);
+			rb2D.velocity = new Vector2(0f, -(arrowSpeed + GamePlayManager.instance.VelocityFixValue * 1100f) / 50f);
 		}
 	}
 
@@ -79,7 +78,7 @@ public class LerpArrow : MonoBehaviour
 		{
 			for (int i = 0; i < base.transform.childCount; i++)
 			{
-				((Component)base.transform.GetChild(i)).gameObject.SetActive(value: false);
+				base.transform.GetChild(i).gameObject.SetActive(value: false);
 			}
 		}
 		// Restores the spawn position so a pooled arrow restarts from the same spot.
@@ -95,13 +94,12 @@ public class LerpArrow : MonoBehaviour
 	{
 		if (updateCheck && base.gameObject.tag != "PowerUpArrows")
 		{
-			RaycastHit2D[] array = new RaycastHit2D[20];
-			GameObject gameObject = base.gameObject;
+			RaycastHit2D[] hits = new RaycastHit2D[20];
 			// Casting the collider downward catches the player before the physics contact happens.
-			gameObject.GetComponent<Collider2D>().Cast(Vector2.down, array);
-			for (int i = 0; i < array.Length; i++)
+			GetComponent<Collider2D>().Cast(Vector2.down, hits);
+			for (int i = 0; i < hits.Length; i++)
 			{
-				if (!(array[i].collider != null) || !(((Object)array[i].collider).name == "Player"))
+				if (hits[i].collider == null || hits[i].collider.name != "Player")
 				{
 					continue;
 				}
@@ -109,22 +107,22 @@ public class LerpArrow : MonoBehaviour
 				// with neither flag set the arrow stays active.
 				if (PlayerMovement.instance.bloodExplosionPos)
 				{
-					GameObject obj = Object.Instantiate(PlayerMovement.instance.bloodExplosion, PlayerMovement.instance.bloodExplosion.transform.position, PlayerMovement.instance.bloodExplosion.transform.rotation);
-					obj.transform.SetParent(((Component)PlayerMovement.instance.canvas).transform, worldPositionStays: false);
-					obj.transform.position = array[i].point;
-					Object.Destroy(obj, 1f);
+					GameObject explosion = Object.Instantiate(PlayerMovement.instance.bloodExplosion, PlayerMovement.instance.bloodExplosion.transform.position, PlayerMovement.instance.bloodExplosion.transform.rotation);
+					explosion.transform.SetParent(PlayerMovement.instance.canvas.transform, worldPositionStays: false);
+					explosion.transform.position = hits[i].point;
+					Object.Destroy(explosion, 1f);
 					PlayerMovement.instance.bloodExplosionPos = false;
-					gameObject.SetActive(value: false);
+					base.gameObject.SetActive(value: false);
 					BypassAudioSource.instance.Play(5);
 				}
 				else if (PlayerMovement.instance.metalHitPos)
 				{
-					GameObject obj2 = Object.Instantiate(PlayerMovement.instance.metalHit, PlayerMovement.instance.metalHit.transform.position, PlayerMovement.instance.metalHit.transform.rotation);
-					obj2.transform.SetParent(((Component)PlayerMovement.instance.canvas).transform, worldPositionStays: false);
-					obj2.transform.position = array[i].point;
-					Object.Destroy(obj2, 1f);
+					GameObject metalHit = Object.Instantiate(PlayerMovement.instance.metalHit, PlayerMovement.instance.metalHit.transform.position, PlayerMovement.instance.metalHit.transform.rotation);
+					metalHit.transform.SetParent(PlayerMovement.instance.canvas.transform, worldPositionStays: false);
+					metalHit.transform.position = hits[i].point;
+					Object.Destroy(metalHit, 1f);
 					PlayerMovement.instance.metalHitPos = false;
-					gameObject.SetActive(value: false);
+					base.gameObject.SetActive(value: false);
 					BypassAudioSource.instance.Play(6);
 				}
 				break;
@@ -132,7 +130,7 @@ public class LerpArrow : MonoBehaviour
 		}
 		// Arrows leave once their anchored y falls to minus the starting y, mirrored below the
 		// anchor.
-		if (base.gameObject != null && GetComponent<RectTransform>().anchoredPosition.y <= 0f - posY)
+		if (base.gameObject != null && GetComponent<RectTransform>().anchoredPosition.y <= -posY)
 		{
 			base.gameObject.SetActive(value: false);
 		}
@@ -140,11 +138,11 @@ public class LerpArrow : MonoBehaviour
 
 	private void DisableBloodEffect()
 	{
-		temp1.SetActive(value: false);
+		bloodEffect.SetActive(value: false);
 	}
 
 	private void DisableMetalEffect()
 	{
-		temp2.SetActive(value: false);
+		metalEffect.SetActive(value: false);
 	}
 }
