@@ -284,19 +284,19 @@ public class MainMenuManager : MonoBehaviour {
             if (DataPersistanceGems.instance.GemsTotal % 1000 == 0) {
                 TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000).ToString() + "K";
             } else {
-                TotalGems.text = ((float)DataPersistanceGems.instance.GemsTotal / 1000).ToString("f2") + "K";
+                TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000).ToString("f2") + "K";
             }
         } else if (DataPersistanceGems.instance.GemsTotal >= 1000000 && DataPersistanceGems.instance.GemsTotal < 1000000000) {
             if (DataPersistanceGems.instance.GemsTotal % 1000000 == 0) {
                 TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000000).ToString() + "M";
             } else {
-                TotalGems.text = ((float)DataPersistanceGems.instance.GemsTotal / 1000000).ToString("f2") + "M";
+                TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000000).ToString("f2") + "M";
             }
         } else if (DataPersistanceGems.instance.GemsTotal >= 1000000000) {
             if (DataPersistanceGems.instance.GemsTotal % 1000000000 == 0) {
                 TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000000000).ToString() + "B";
             } else {
-                TotalGems.text = ((float)DataPersistanceGems.instance.GemsTotal / 1000000000).ToString("f2") + "B";
+                TotalGems.text = (DataPersistanceGems.instance.GemsTotal / 1000000000).ToString("f2") + "B";
             }
         } else {
             TotalGems.text = DataPersistanceGems.instance.GemsTotal.ToString();
