@@ -59,8 +59,8 @@ public class PlayerMovement : MonoBehaviour
 	private float preMousePosX;
 	private float prevMousePosY;
 	public Text powerText;
-	private float temporary;
-	private float temporary2;
+	private float targetX;
+	private float targetY;
 	private bool whileChecker;
 	public bool magnet;
 	public bool bloodExplosionPos;
@@ -73,9 +73,9 @@ public class PlayerMovement : MonoBehaviour
 	public GameObject metalHit;
 	public GameObject BloodDripping;
 	public GameObject[] Emojis;
-	private int temper;
-	private int tempInjection;
-	private int tempIceArrow;
+	private int redArrowLane;
+	private int powerArrowLane;
+	private int iceArrowLane;
 	public float ArrowsSpeedTime;
 	public float itemTime;
 	public AudioSource BloodExplosionAS;
@@ -88,7 +88,7 @@ public class PlayerMovement : MonoBehaviour
 	public AudioClip LevelFailedAC;
 	public AudioClip LevelCompleteAC;
 	public AudioClip[] ItemCollectAC;
-	private int tempCoins;
+	private int coinIndex;
 	public Transform parentCoinGameObject;
 	public float protectionTime;
 	public float tempTimer;
@@ -497,37 +497,37 @@ public class PlayerMovement : MonoBehaviour
 			if ( !GamePlayManager.instance.BlockRegularActivated)
 			{
 			
-			int tempNum = Random.Range(0,arrows.Length);
+			int lane = Random.Range(0,arrows.Length);
 			// This loop only tests whether any arrow is inactive and stops at the first one. The
 			// search happens in the while.
 			for (int i = 0; i < arrows.Length; i++)
 			{
 				if (!arrows[i].gameObject.activeInHierarchy)
 				{
-					int timer = 1000;
-					while (timer > 0)
+					int tries = 1000;
+					while (tries > 0)
 					{
-						if (arrows[tempNum].activeInHierarchy || tempNum == temper || tempNum == tempInjection || tempNum == tempIceArrow)
+						if (arrows[lane].activeInHierarchy || lane == redArrowLane || lane == powerArrowLane || lane == iceArrowLane)
 						{
-							tempNum = Random.Range(0,arrows.Length);
-							timer--;
+							lane = Random.Range(0,arrows.Length);
+							tries--;
 						}
 						else
 						{
-							timer=0;
+							tries=0;
 							break;
 						}
 					}
 					break;
 				}
 			}
-			if (!arrows[tempNum].activeInHierarchy)
+			if (!arrows[lane].activeInHierarchy)
 			{
-				arrows[tempNum].SetActive(true);
+				arrows[lane].SetActive(true);
 				// The int Random.Range upper bound is exclusive, so one of children 0–2 is
 				// enabled.
-				arrows[tempNum].transform.GetChild(Random.Range(0,3)).gameObject.SetActive(true);
-				arrows[tempNum].GetComponent<LerpArrow>().FakeStart();
+				arrows[lane].transform.GetChild(Random.Range(0,3)).gameObject.SetActive(true);
+				arrows[lane].GetComponent<LerpArrow>().FakeStart();
 			}
 			
 			}
@@ -552,24 +552,24 @@ public class PlayerMovement : MonoBehaviour
 		// For ints, Random.Range with equal bounds returns that bound, so this is always 0 and
 		// only PowerArrows[0] is ever used.
 		int powerArrowIndex = Random.Range(0,0);
-		tempInjection = Random.Range(0,arrows.Length);
+		powerArrowLane = Random.Range(0,arrows.Length);
 			for (int i = 0; i < arrows.Length; i++)
 			{
 				if (!arrows[i].gameObject.activeInHierarchy)
 				{
-					int timer = 1000;
-					while (timer > 0)
+					int tries = 1000;
+					while (tries > 0)
 					{
 						// Unlike ReActive, lanes of red and ice arrows are avoided only while
 						// those arrows are active.
-						if (arrows[tempInjection].gameObject.activeInHierarchy || (redArrows[0].activeInHierarchy && tempInjection == temper) || (freezArrows[0].activeInHierarchy && tempInjection == tempIceArrow))
+						if (arrows[powerArrowLane].gameObject.activeInHierarchy || (redArrows[0].activeInHierarchy && powerArrowLane == redArrowLane) || (freezArrows[0].activeInHierarchy && powerArrowLane == iceArrowLane))
 						{
-							tempInjection = Random.Range(0,arrows.Length);
-							timer--;
+							powerArrowLane = Random.Range(0,arrows.Length);
+							tries--;
 						}
 						else
 						{
-							timer=0;
+							tries=0;
 							break;
 						}
 					}
@@ -582,7 +582,7 @@ public class PlayerMovement : MonoBehaviour
 			PowerArrows[powerArrowIndex].gameObject.SetActive(true);
 			// The power arrow reuses a five-arrow lane's position rather than activating that
 			// arrow.
-			PowerArrows[powerArrowIndex].transform.localPosition = arrows[tempInjection].transform.localPosition;
+			PowerArrows[powerArrowIndex].transform.localPosition = arrows[powerArrowLane].transform.localPosition;
 			PowerArrows[powerArrowIndex].GetComponent<LerpArrow>().FakeStart();
 		}
 		
@@ -609,22 +609,22 @@ public class PlayerMovement : MonoBehaviour
 			{
 			for (int a = 0; a < freezArrows.Length; a++)
 			{
-			tempIceArrow = Random.Range(0,arrows.Length);
+			iceArrowLane = Random.Range(0,arrows.Length);
 			for (int i = 0; i < arrows.Length; i++)
 			{
 				if (!arrows[i].gameObject.activeInHierarchy)
 				{
-					int timer = 1000;
-					while (timer > 0)
+					int tries = 1000;
+					while (tries > 0)
 					{
-						if (arrows[tempIceArrow].gameObject.activeInHierarchy || (redArrows[0].activeInHierarchy && tempIceArrow == temper) || (PowerArrows[0].activeInHierarchy && tempIceArrow == tempInjection))
+						if (arrows[iceArrowLane].gameObject.activeInHierarchy || (redArrows[0].activeInHierarchy && iceArrowLane == redArrowLane) || (PowerArrows[0].activeInHierarchy && iceArrowLane == powerArrowLane))
 						{
-							tempIceArrow = Random.Range(0,arrows.Length);
-							timer--;
+							iceArrowLane = Random.Range(0,arrows.Length);
+							tries--;
 						}
 						else
 						{
-							timer=0;
+							tries=0;
 							break;
 						}
 					}
@@ -635,7 +635,7 @@ public class PlayerMovement : MonoBehaviour
 		{
 			freezArrows[a].SetActive(true);
 			freezArrows[a].transform.GetChild(0).gameObject.SetActive(true);
-			freezArrows[a].transform.localPosition = arrows[tempIceArrow].transform.localPosition;
+			freezArrows[a].transform.localPosition = arrows[iceArrowLane].transform.localPosition;
 			freezArrows[a].GetComponent<LerpArrow>().FakeStart();
 		}
 			}
@@ -661,23 +661,23 @@ public class PlayerMovement : MonoBehaviour
 			{
 			for (int a = 0; a < redArrows.Length; a++)
 			{
-			// temper is stored so the other spawners can avoid this lane.
-			temper = Random.Range(0,arrows.Length);
+			// redArrowLane is stored so the other spawners can avoid this lane.
+			redArrowLane = Random.Range(0,arrows.Length);
 			for (int i = 0; i < arrows.Length; i++)
 			{
 				if (!arrows[i].gameObject.activeInHierarchy)
 				{
-					int timer = 1000;
-					while (timer > 0)
+					int tries = 1000;
+					while (tries > 0)
 					{
-						if (arrows[temper].gameObject.activeInHierarchy || (PowerArrows[0].activeInHierarchy && temper == tempInjection) || (freezArrows[0].activeInHierarchy && temper == tempIceArrow))
+						if (arrows[redArrowLane].gameObject.activeInHierarchy || (PowerArrows[0].activeInHierarchy && redArrowLane == powerArrowLane) || (freezArrows[0].activeInHierarchy && redArrowLane == iceArrowLane))
 						{
-							temper = Random.Range(0,arrows.Length);
-							timer--;
+							redArrowLane = Random.Range(0,arrows.Length);
+							tries--;
 						}
 						else
 						{
-							timer=0;
+							tries=0;
 							break;
 						}
 					}
@@ -689,7 +689,7 @@ public class PlayerMovement : MonoBehaviour
 				{
 					redArrows[a].SetActive(true);
 					redArrows[a].transform.GetChild(0).gameObject.SetActive(true);
-					redArrows[a].transform.localPosition = arrows[temper].transform.localPosition;
+					redArrows[a].transform.localPosition = arrows[redArrowLane].transform.localPosition;
 					redArrows[a].GetComponent<LerpArrow>().FakeStart();
 				}
 			}	
@@ -708,24 +708,24 @@ public class PlayerMovement : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			tempCoins = Random.Range(0,Coins.Length);
+			coinIndex = Random.Range(0,Coins.Length);
 			for (int x = 0; x < Coins.Length; x++)
 			{
 				// Instantiate names copies "<prefab name>(Clone)", so this lookup allows at most
 				// one live copy per prefab. GameObject.Find only sees active objects.
 				if (GameObject.Find(Coins[x].name+"(Clone)")==null)
 				{
-					int timer = 1000;
-					while (timer > 0)
+					int tries = 1000;
+					while (tries > 0)
 					{
-						if (GameObject.Find(Coins[tempCoins].name+"(Clone)")!=null)
+						if (GameObject.Find(Coins[coinIndex].name+"(Clone)")!=null)
 						{
-							tempCoins = Random.Range(0,Coins.Length);
-							timer--;
+							coinIndex = Random.Range(0,Coins.Length);
+							tries--;
 						}
 						else
 						{
-							timer=0;
+							tries=0;
 							break;
 						}
 					}
@@ -734,9 +734,9 @@ public class PlayerMovement : MonoBehaviour
 			}
 			// itemTime is reset to 0 after a spawn, so later passes of the four-pass loop fail the
 			// 0.3 check and at most one item spawns per call.
-			if (GameObject.Find(Coins[tempCoins].name+"(Clone)")==null && itemTime >= 0.3f)
+			if (GameObject.Find(Coins[coinIndex].name+"(Clone)")==null && itemTime >= 0.3f)
 			{
-				Instantiate(Coins[tempCoins],Coins[tempCoins].transform.position,Coins[tempCoins].transform.rotation);
+				Instantiate(Coins[coinIndex],Coins[coinIndex].transform.position,Coins[coinIndex].transform.rotation);
 				itemTime=0;
 			}
 		}
@@ -996,50 +996,43 @@ public class PlayerMovement : MonoBehaviour
 	public void OnDrag () {
 		if (playOnce && unPauseCheck && Input.touchCount > 0 )
 		{
-			// Get Touch 0
-			if (Input.GetTouch(0).phase == TouchPhase.Began)
-			{
-				Touch touchZero;
-				touchZero = new Touch();
-				touchZero.fingerId = 0;
-			}
 			// Only finger 0 steers.
 			if(Input.GetTouch(0).fingerId == 0){
 				// Both branches reduce to x + (touch.x − previous x). If the positions are equal,
-				// temporary keeps its last value.
+				// the targets keep their last values.
 				if(preMousePosX < Input.GetTouch(0).position.x){
-					temporary = transform.position.x;
-					temporary -= (preMousePosX - Input.GetTouch(0).position.x);
+					targetX = transform.position.x;
+					targetX -= (preMousePosX - Input.GetTouch(0).position.x);
 				}
 				else if(preMousePosX > Input.GetTouch(0).position.x){
-					temporary = transform.position.x;
-					temporary += (Input.GetTouch(0).position.x - preMousePosX);
+					targetX = transform.position.x;
+					targetX += (Input.GetTouch(0).position.x - preMousePosX);
 				}
 				if(prevMousePosY < Input.GetTouch(0).position.y){
-					temporary2 = transform.position.y;
-					temporary2 -= (prevMousePosY - Input.GetTouch(0).position.y);
+					targetY = transform.position.y;
+					targetY -= (prevMousePosY - Input.GetTouch(0).position.y);
 				}
 				else if(prevMousePosY > Input.GetTouch(0).position.y){
-					temporary2 = transform.position.y;
-					temporary2 += (Input.GetTouch(0).position.y - prevMousePosY);
+					targetY = transform.position.y;
+					targetY += (Input.GetTouch(0).position.y - prevMousePosY);
 				}
 				// This clamps to the screen in pixels: at or below 0 becomes 1, at or beyond the
 				// width becomes the width.
-				if(temporary <= 0){
-					temporary = 1f;
+				if(targetX <= 0){
+					targetX = 1f;
 				}
-				else if(temporary >= Screen.width){
-					temporary = Screen.width;
+				else if(targetX >= Screen.width){
+					targetX = Screen.width;
 				}
-				if(temporary2 <= 0){
-					temporary2 = 1f;
+				if(targetY <= 0){
+					targetY = 1f;
 				} 
-				else if(temporary2 >= Screen.height){
-					temporary2 = Screen.height;
+				else if(targetY >= Screen.height){
+					targetY = Screen.height;
 				}
 				
 				// With moveSpeed 1 the Lerp jumps straight to the target.
-				transform.position = Vector2.Lerp(transform.position,new Vector2(temporary, temporary2),moveSpeed);																																							
+				transform.position = Vector2.Lerp(transform.position,new Vector2(targetX, targetY),moveSpeed);																																							
 				preMousePosX = Input.GetTouch(0).position.x;
 				prevMousePosY = Input.GetTouch(0).position.y;
 			}
