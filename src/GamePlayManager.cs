@@ -191,9 +191,8 @@ public class GamePlayManager : MonoBehaviour {
             }
             // The stored music value is boosted slightly: volume = v + v*10*0.0167. For example,
             // 0.5 gives 0.5835. 1 gives 1.167, which AudioSource clamps to 1. Zero stays zero.
-            float temp = 0;
-            temp = (PlayerPrefs.GetFloat("Music") * 10) * 0.0167f;
-            MusicAS.volume = PlayerPrefs.GetFloat("Music") + temp;
+            float boost = (PlayerPrefs.GetFloat("Music") * 10) * 0.0167f;
+            MusicAS.volume = PlayerPrefs.GetFloat("Music") + boost;
         }
         if (PlayerPrefs.HasKey("Sound"))
         {
@@ -375,51 +374,51 @@ public class GamePlayManager : MonoBehaviour {
             {
                 if (DataPersistanceGems.instance.GemsTotal % 1000f == 0)
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000f;
-                    failedAdsGemsText.text = tempTemp.ToString() + "K";
-                    fialedGemsText.text = tempTemp.ToString() + "K";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000f;
+                    failedAdsGemsText.text = shortTotal.ToString() + "K";
+                    fialedGemsText.text = shortTotal.ToString() + "K";
                 }
                 else
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000f;
-                    failedAdsGemsText.text = tempTemp.ToString("f2") + "K";
-                    fialedGemsText.text = tempTemp.ToString("f2") + "K";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000f;
+                    failedAdsGemsText.text = shortTotal.ToString("f2") + "K";
+                    fialedGemsText.text = shortTotal.ToString("f2") + "K";
                 }
             }
             else if (DataPersistanceGems.instance.GemsTotal >= 1000000f && DataPersistanceGems.instance.GemsTotal < 1000000000f)
             {
                 if (DataPersistanceGems.instance.GemsTotal % 1000000f == 0)
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000000f;
-                    failedAdsGemsText.text = tempTemp.ToString() + "M";
-                    fialedGemsText.text = tempTemp.ToString() + "M";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000000f;
+                    failedAdsGemsText.text = shortTotal.ToString() + "M";
+                    fialedGemsText.text = shortTotal.ToString() + "M";
                 }
                 else
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000000f;
-                    failedAdsGemsText.text = tempTemp.ToString("f2") + "M";
-                    fialedGemsText.text = tempTemp.ToString("f2") + "M";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000000f;
+                    failedAdsGemsText.text = shortTotal.ToString("f2") + "M";
+                    fialedGemsText.text = shortTotal.ToString("f2") + "M";
                 }
             }
             else if (DataPersistanceGems.instance.GemsTotal >= 1000000000f)
             {
                 if (DataPersistanceGems.instance.GemsTotal % 1000000000f == 0)
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000000000f;
-                    failedAdsGemsText.text = tempTemp.ToString() + "B";
-                    fialedGemsText.text = tempTemp.ToString() + "B";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000000000f;
+                    failedAdsGemsText.text = shortTotal.ToString() + "B";
+                    fialedGemsText.text = shortTotal.ToString() + "B";
                 }
                 else
                 {
-                    float tempTemp;
-                    tempTemp = DataPersistanceGems.instance.GemsTotal / 1000000000f;
-                    failedAdsGemsText.text = tempTemp.ToString("f2") + "B";
-                    fialedGemsText.text = tempTemp.ToString("f2") + "B";
+                    float shortTotal;
+                    shortTotal = DataPersistanceGems.instance.GemsTotal / 1000000000f;
+                    failedAdsGemsText.text = shortTotal.ToString("f2") + "B";
+                    fialedGemsText.text = shortTotal.ToString("f2") + "B";
                 }
             }
             else
