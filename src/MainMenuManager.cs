@@ -32,7 +32,7 @@ public class MainMenuManager : MonoBehaviour {
     public AudioClip ButtonClickAC, AudioClipTemp, GemsOpenAC, GemsCollectAC;
 
     bool diamondscollected;
-    int tempTotal1, tempTotal2, tempTotal3, tempTotal4,tempTotal5;
+    int worldStars1, worldStars2, worldStars3, worldStars4,worldStars5;
 
     public GameObject MusicOn, MusicOff, Sound;
     public Slider MusicSli, SoundSli;
@@ -118,23 +118,23 @@ public class MainMenuManager : MonoBehaviour {
             // Eight levels per world at up to three stars each caps a world at 24, which matches
             // the "/24" labels.
             if (i >= 0 && i < 8) {
-                tempTotal1 = tempTotal1 + DataPersistance.instance.LoadData(i);
+                worldStars1 = worldStars1 + DataPersistance.instance.LoadData(i);
             } else if (i >= 8 && i < 16) {
-                tempTotal2 = tempTotal2 + DataPersistance.instance.LoadData(i);
+                worldStars2 = worldStars2 + DataPersistance.instance.LoadData(i);
             } else if (i >= 16 && i < 24) {
-                tempTotal3 = tempTotal3 + DataPersistance.instance.LoadData(i);
+                worldStars3 = worldStars3 + DataPersistance.instance.LoadData(i);
             } else if (i >= 24 && i < 32) {
-                tempTotal4 = tempTotal4 + DataPersistance.instance.LoadData(i);
+                worldStars4 = worldStars4 + DataPersistance.instance.LoadData(i);
             } else if (i >= 32 && i < 40) {
-                tempTotal5 = tempTotal5 + DataPersistance.instance.LoadData(i);
+                worldStars5 = worldStars5 + DataPersistance.instance.LoadData(i);
             }
         }
 
-        E1Stars.text = tempTotal1.ToString("f0") + "/24";
-        E2Stars.text = tempTotal2.ToString("f0") + "/24";
-        E3Stars.text = tempTotal3.ToString("f0") + "/24";
-        E4Stars.text = tempTotal4.ToString("f0") + "/24";
-        E5Stars.text = tempTotal5.ToString("f0") + "/24";
+        E1Stars.text = worldStars1.ToString("f0") + "/24";
+        E2Stars.text = worldStars2.ToString("f0") + "/24";
+        E3Stars.text = worldStars3.ToString("f0") + "/24";
+        E4Stars.text = worldStars4.ToString("f0") + "/24";
+        E5Stars.text = worldStars5.ToString("f0") + "/24";
 
         // NextLevel and Home are static, so they survive the scene reload. They skip the tap
         // screen once and are cleared so that a later plain load shows it again.
